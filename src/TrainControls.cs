@@ -146,6 +146,20 @@ public class TrainControls : MonoBehaviour {
         Spawner.Instance.ThunderPowerup = false;
     }
     /// <summary>
+    /// Every car sends this up when it reaches the end of the track; the first arrival takes the
+    /// train off, frees its spawn point and scores a point.
+    /// </summary>
+    public void OnPathEnd()
+    {
+        if (Spawner.Instance.Trains_in_Scene.Contains(gameObject))
+        {
+            Spawner.Instance.Trains_in_Scene.Remove(gameObject);
+            SpawnOrigin.GetComponent<PathAssigner>().PathStatus = PathAssigner.Status.Free;
+            GameManager._instance.Add_Score(1);
+            Destroy(gameObject);
+        }
+    }
+    /// <summary>
     /// Lifts each car 50 units up over 1s and tips it, with path movement stopped first so hoMove
     /// does not fight the tween.
     /// </summary>

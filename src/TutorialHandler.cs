@@ -1,7 +1,4 @@
 using Common.Scripts;
-using Common.Scripts.Ads;
-using Firebase.Analytics;
-using I2.Loc;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
