@@ -4,7 +4,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad, easeInBack, easeOutBack, easeOutElastic, spring }
+    public enum EaseType { linear, easeOutElastic }
     public enum LoopType { none, loop, pingPong }
 
     enum Kind { Value, Move, MoveAdd, Rotate, Scale, Punch }
@@ -134,7 +134,6 @@ public class iTween : MonoBehaviour
         }
     }
 
-    // linear and easeOutElastic have their curves; the other names run as linear.
     float Ease(float t)
     {
         if (ease != EaseType.easeOutElastic || t <= 0 || t >= 1) return t;

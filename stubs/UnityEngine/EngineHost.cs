@@ -283,11 +283,6 @@ namespace UnityEngine
             s_Pending.RemoveAll(i => i.cancelled);
         }
 
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return s_Pending.Any(i => i.target == (object)target && i.method == method);
-        }
-
         // A repeat shorter than the frame runs as often as it falls due.
         static void RunInvokes()
         {
@@ -314,11 +309,6 @@ namespace UnityEngine
             s_Coroutines.Add(co);
             Step(co);
             return co;
-        }
-
-        internal static void StopCoroutines(MonoBehaviour owner)
-        {
-            foreach (Coroutine co in s_Coroutines.Where(c => c.m_Owner == (object)owner)) co.m_Done = true;
         }
 
         static void Step(Coroutine co)

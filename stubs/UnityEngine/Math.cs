@@ -8,38 +8,6 @@ public struct Vector2
     public Vector2(float x, float y) { this.x = x; this.y = y; }
 
     public static Vector2 zero => new Vector2(0, 0);
-    public static Vector2 one => new Vector2(1, 1);
-    public static Vector2 up => new Vector2(0, 1);
-    public static Vector2 down => new Vector2(0, -1);
-    public static Vector2 right => new Vector2(1, 0);
-    public static Vector2 left => new Vector2(-1, 0);
-
-    public float sqrMagnitude => x * x + y * y;
-    public float magnitude => Mathf.Sqrt(sqrMagnitude);
-    public Vector2 normalized => ((Vector3)this).normalized;
-    public void Normalize() { this = normalized; }
-
-    public static float Dot(Vector2 a, Vector2 b) => a.x * b.x + a.y * b.y;
-    public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
-    public static Vector2 Lerp(Vector2 a, Vector2 b, float t) => Vector3.Lerp(a, b, t);
-    public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDelta) => Vector3.MoveTowards(current, target, maxDelta);
-    public static Vector2 Scale(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
-    public static float Angle(Vector2 from, Vector2 to) => Vector3.Angle(from, to);
-
-    public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-    public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-    public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
-    public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-    public static Vector2 operator *(float d, Vector2 a) => a * d;
-    public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
-    public static bool operator ==(Vector2 a, Vector2 b) => (a - b).sqrMagnitude < 1e-10f;
-    public static bool operator !=(Vector2 a, Vector2 b) => !(a == b);
-    public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
-    public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-
-    public override bool Equals(object o) => o is Vector2 v && x == v.x && y == v.y;
-    public override int GetHashCode() => System.HashCode.Combine(x, y);
-    public override string ToString() => System.FormattableString.Invariant($"({x:F1}, {y:F1})");
 }
 
 public struct Vector3
@@ -51,42 +19,20 @@ public struct Vector3
     public static Vector3 zero => new Vector3(0, 0, 0);
     public static Vector3 one => new Vector3(1, 1, 1);
     public static Vector3 forward => new Vector3(0, 0, 1);
-    public static Vector3 back => new Vector3(0, 0, -1);
     public static Vector3 up => new Vector3(0, 1, 0);
     public static Vector3 down => new Vector3(0, -1, 0);
     public static Vector3 right => new Vector3(1, 0, 0);
-    public static Vector3 left => new Vector3(-1, 0, 0);
 
     public float sqrMagnitude => x * x + y * y + z * z;
     public float magnitude => Mathf.Sqrt(sqrMagnitude);
     public Vector3 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-    public void Normalize() { this = normalized; }
 
     public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
     public static Vector3 Cross(Vector3 a, Vector3 b) => new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
-    public static float Distance(Vector3 a, Vector3 b) => (a - b).magnitude;
-    public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * Mathf.Clamp01(t);
     public static Vector3 Scale(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
-
-    public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDelta)
-    {
-        Vector3 d = target - current;
-        float sq = d.sqrMagnitude;
-        if (sq == 0 || (maxDelta >= 0 && sq <= maxDelta * maxDelta)) return target;
-        return current + d / Mathf.Sqrt(sq) * maxDelta;
-    }
-
-    // Unsigned angle in degrees.
-    public static float Angle(Vector3 from, Vector3 to)
-    {
-        float den = Mathf.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
-        if (den < 1e-15f) return 0;
-        return System.MathF.Acos(Mathf.Clamp(Dot(from, to) / den, -1, 1)) * Mathf.Rad2Deg;
-    }
 
     public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
-    public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
     public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
     public static Vector3 operator *(float d, Vector3 a) => a * d;
     public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
@@ -95,7 +41,6 @@ public struct Vector3
 
     public override bool Equals(object o) => o is Vector3 v && x == v.x && y == v.y && z == v.z;
     public override int GetHashCode() => System.HashCode.Combine(x, y, z);
-    public override string ToString() => System.FormattableString.Invariant($"({x:F1}, {y:F1}, {z:F1})");
 }
 
 // Left-handed, y up, forward = +z; Euler angles in degrees, applied Z, then X, then Y.
@@ -169,13 +114,6 @@ public struct Quaternion
         return new Quaternion((f.x + r.z) / s, (f.y + u.z) / s, s / 4, (r.y - u.x) / s);
     }
 
-    public static float Dot(Quaternion a, Quaternion b) => a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
-    public static float Angle(Quaternion a, Quaternion b)
-    {
-        float d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1);
-        return d > 1 - 1e-6f ? 0 : System.MathF.Acos(d) * 2 * Mathf.Rad2Deg;
-    }
-
     public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
         a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y,
         a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -187,18 +125,14 @@ public struct Quaternion
         Vector3 u = new Vector3(q.x, q.y, q.z), t = 2 * Vector3.Cross(u, v);
         return v + q.w * t + Vector3.Cross(u, t);
     }
-
-    public static bool operator ==(Quaternion a, Quaternion b) => Dot(a, b) > 1 - 1e-6f;
-    public static bool operator !=(Quaternion a, Quaternion b) => !(a == b);
 }
 
 public static class Mathf
 {
     public const float PI = System.MathF.PI, Deg2Rad = PI / 180, Rad2Deg = 180 / PI;
-    public const float Epsilon = float.Epsilon, Infinity = float.PositiveInfinity;
+    public const float Infinity = float.PositiveInfinity;
 
     public static float Abs(float f) => System.Math.Abs(f);
-    public static int Abs(int i) => System.Math.Abs(i);
     public static float Min(float a, float b) => a < b ? a : b;
     public static int Min(int a, int b) => a < b ? a : b;
     public static float Max(float a, float b) => a > b ? a : b;
@@ -206,26 +140,18 @@ public static class Mathf
     public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
     public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
     public static float Clamp01(float v) => Clamp(v, 0, 1);
-    public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
     public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
-    public static float InverseLerp(float a, float b, float v) => a != b ? Clamp01((v - a) / (b - a)) : 0;
     public static float Sin(float f) => System.MathF.Sin(f);
     public static float Cos(float f) => System.MathF.Cos(f);
     public static float Atan2(float y, float x) => System.MathF.Atan2(y, x);
     public static float Sqrt(float f) => System.MathF.Sqrt(f);
     public static float Pow(float f, float p) => System.MathF.Pow(f, p);
-    public static float Sign(float f) => f >= 0 ? 1 : -1;
-    public static bool Approximately(float a, float b) => Abs(b - a) < Max(1e-6f * Max(Abs(a), Abs(b)), Epsilon * 8);
     public static float Ceil(float f) => System.MathF.Ceiling(f);
     public static float Floor(float f) => System.MathF.Floor(f);
     public static float Round(float f) => System.MathF.Round(f);
     public static int CeilToInt(float f) => (int)Ceil(f);
-    public static int FloorToInt(float f) => (int)Floor(f);
     public static int RoundToInt(float f) => (int)Round(f);
-    public static float MoveTowards(float current, float target, float maxDelta) =>
-        Abs(target - current) <= maxDelta ? target : current + Sign(target - current) * maxDelta;
     public static float Repeat(float t, float length) => Clamp(t - Floor(t / length) * length, 0, length);
-    public static float PingPong(float t, float length) => length - Abs(Repeat(t, length * 2) - length);
 }
 
 public struct Color
@@ -236,23 +162,6 @@ public struct Color
 
     public static Color white => new Color(1, 1, 1);
     public static Color black => new Color(0, 0, 0);
-    public static Color clear => new Color(0, 0, 0, 0);
-    public static Color red => new Color(1, 0, 0);
-    public static Color green => new Color(0, 1, 0);
-    public static Color blue => new Color(0, 0, 1);
-
-    public static Color Lerp(Color x, Color y, float t)
-    {
-        t = Mathf.Clamp01(t);
-        return new Color(x.r + (y.r - x.r) * t, x.g + (y.g - x.g) * t, x.b + (y.b - x.b) * t, x.a + (y.a - x.a) * t);
-    }
-
-    public static bool operator ==(Color x, Color y)
-    {
-        float dr = x.r - y.r, dg = x.g - y.g, db = x.b - y.b, da = x.a - y.a;
-        return dr * dr + dg * dg + db * db + da * da < 1e-10f;
-    }
-    public static bool operator !=(Color x, Color y) => !(x == y);
 }
 
 public struct Color32
@@ -268,19 +177,12 @@ public struct Color32
 
     static byte ToByte(float f) => (byte)Mathf.Round(Mathf.Clamp01(f) * 255);
     public static implicit operator Color32(Color c) => new Color32(ToByte(c.r), ToByte(c.g), ToByte(c.b), ToByte(c.a));
-    public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 }
 
 public struct Rect
 {
     public float x, y, width, height;
     public Rect(float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
-
-    public float xMin => x;
-    public float yMin => y;
-    public float xMax => x + width;
-    public float yMax => y + height;
-    public bool Contains(Vector2 p) => p.x >= xMin && p.x < xMax && p.y >= yMin && p.y < yMax;
 }
 
 public static class Random
@@ -288,11 +190,9 @@ public static class Random
     static System.Random s_Rng = new System.Random();
 
     public static void InitState(int seed) { s_Rng = new System.Random(seed); }
-    public static float value => (float)s_Rng.NextDouble();
     // Upper bound excluded; with min > max the range is (max, min].
     public static int Range(int min, int max) =>
         min < max ? s_Rng.Next(min, max) : min > max ? s_Rng.Next(max + 1, min + 1) : min;
-    public static float Range(float min, float max) => min + (max - min) * value;
 }
 
 public struct Keyframe

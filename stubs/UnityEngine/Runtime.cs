@@ -9,7 +9,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { System.Console.WriteLine(message); }
-        public static void LogWarning(object message) { System.Console.WriteLine("Warning: " + message); }
         public static void LogError(object message) { System.Console.WriteLine("Error: " + message); }
         public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
@@ -24,7 +23,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { return s_Values.TryGetValue(key, out object v) && v is string s ? s : defaultValue; }
         public static void SetString(string key, string value) { s_Values[key] = value; }
         public static bool HasKey(string key) { return s_Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { s_Values.Remove(key); }
         public static void DeleteAll() { s_Values.Clear(); }
 
         /// <summary>Reads the saved values from a file (one "i|s key value" a line) that Save writes back.</summary>
@@ -42,7 +40,7 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer, WindowsPlayer, LinuxPlayer, WindowsEditor }
+    public enum RuntimePlatform { Android, IPhonePlayer, OSXPlayer }
 
     public static class Application
     {
@@ -54,16 +52,13 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId;
         public Vector2 position;
         public TouchPhase phase;
     }
 
     public enum KeyCode
     {
-        None, Space, Return, Escape, Backspace,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9
+        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z
     }
 
     /// <summary>Touches and keys of the current frame, set by the player for one frame at a time.</summary>
@@ -73,8 +68,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> s_Keys = new HashSet<KeyCode>();
 
         public static Touch[] touches { get { return s_Touches; } }
-        public static int touchCount { get { return s_Touches.Length; } }
-        public static Touch GetTouch(int index) { return s_Touches[index]; }
         public static bool GetKeyDown(KeyCode key) { return s_Keys.Contains(key); }
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool GetMouseButtonDown(int button) { return false; }
@@ -127,7 +120,6 @@ namespace UnityEngine
     public static class Physics
     {
         public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity); }
-        public static bool Raycast(Ray ray, out RaycastHit hit, float maxDistance) { return Raycast(ray.origin, ray.direction, out hit, maxDistance); }
 
         /// <summary>The nearest enabled collider on an active object within maxDistance.</summary>
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
@@ -161,8 +153,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public float volume = 1f;
-        public bool loop;
         bool m_Playing;
 
         public bool isPlaying { get { return m_Playing; } }
@@ -178,15 +168,9 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     public static class SceneManager
     {
         /// <summary>Takes effect at the end of the frame, as in the engine.</summary>
         public static void LoadScene(string sceneName) { EngineHost.RequestScene(sceneName); }
-        public static Scene GetActiveScene() { return new Scene { name = EngineHost.ActiveScene }; }
     }
 }

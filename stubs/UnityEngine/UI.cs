@@ -25,12 +25,10 @@ namespace UnityEngine
         public Vector3 position;
         public Color32 color;
         public Vector2 uv0;
-        public static readonly UIVertex simpleVert = new UIVertex { color = new Color32(255, 255, 255, 255) };
     }
 
     public class PropertyAttribute : System.Attribute { }
     public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public class TooltipAttribute : PropertyAttribute { public readonly string tooltip; public TooltipAttribute(string tooltip) { this.tooltip = tooltip; } }
     public class RangeAttribute : PropertyAttribute
     {
         public readonly float min, max;
@@ -46,7 +44,7 @@ namespace UnityEngine.EventSystems
     public interface IPointerDownHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler { void OnPointerUp(PointerEventData eventData); }
 
-    public class PointerEventData { public Vector2 position; }
+    public class PointerEventData { }
 
     public abstract class UIBehaviour : MonoBehaviour
     {
@@ -67,7 +65,6 @@ namespace UnityEngine.UI
     public class Text : Graphic
     {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Image : Graphic
@@ -100,7 +97,5 @@ namespace UnityEngine.UI
             stream.Clear();
             foreach (int i in m_Indices) stream.Add(m_Verts[i]);
         }
-
-        public void Clear() { m_Verts.Clear(); m_Indices.Clear(); }
     }
 }
