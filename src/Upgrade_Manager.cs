@@ -87,9 +87,6 @@ public class Upgrade_Manager : MonoBehaviour
             case "Btn_Powerup":
                 mg_PowerupPage.GetComponent<PageAnimHandler>().Call_TweenIn();
                 break;
-            case "Btn_PacksBack":
-                mg_PacksPage.GetComponent<PageAnimHandler>().Call_TweenOut();
-                break;
             case "Btn_Back":
                 // Back to the menu page play came from: level selection for levels, mode select
                 // for endless.

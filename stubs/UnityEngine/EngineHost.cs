@@ -110,7 +110,7 @@ namespace UnityEngine
             }
         }
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion rotation)
+        internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
             GameObject source = original is Component oc ? oc.gameObject : (GameObject)original;
             var map = new Dictionary<Object, Object>();
@@ -120,7 +120,8 @@ namespace UnityEngine
             foreach (var pair in map.Where(p => p.Key is Component && !(p.Key is Transform)))
                 CopyFields(pair.Key, pair.Value, map);
             copy.name = source.name + "(Clone)";
-            if (position.HasValue) { copy.transform.position = position.Value; copy.transform.rotation = rotation; }
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             s_Building = building;
             Wake(copy);
             return map[original];
