@@ -253,9 +253,10 @@ public static class Scenes
     static GameObject Path(string name, Vector3 from, Vector3 to)
     {
         GameObject path = Obj(name);
-        path.AddComponent<PathManager>().waypoints = new[] { Obj(name + "_Start", path).transform, Obj(name + "_End", path).transform };
-        path.GetComponent<PathManager>().waypoints[0].position = from;
-        path.GetComponent<PathManager>().waypoints[1].position = to;
+        Transform start = Obj(name + "_Start", path).transform, end = Obj(name + "_End", path).transform;
+        start.position = from;
+        end.position = to;
+        path.AddComponent<PathManager>().waypoints = new[] { start, end };
         return path;
     }
 

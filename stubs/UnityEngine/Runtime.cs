@@ -82,13 +82,11 @@ namespace UnityEngine
     {
         public Vector3 origin, direction;
         public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction.normalized; }
-        public Vector3 GetPoint(float distance) { return origin + direction * distance; }
     }
 
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
         public float distance;
         public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
@@ -128,7 +126,7 @@ namespace UnityEngine
             var ray = new Ray(origin, direction);
             foreach (SphereCollider c in Object.FindObjectsOfType<SphereCollider>())
                 if (c.enabled && c.Intersect(ray, out float d) && d <= maxDistance && d < hit.distance)
-                    hit = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) };
+                    hit = new RaycastHit { collider = c, distance = d };
             return hit.collider != null;
         }
     }
