@@ -104,7 +104,9 @@ public class MyAdsManager : MonoBehaviour {
 	}
 	public void UnlockAll_Upgrades () {
 		PlayerPrefs.SetString (MyGamePrefs.UnlockedTrains, "11111111");
-		Upgrade_Manager._instance.Check_TrainAvailability ();
+		if (Upgrade_Manager._instance) {
+			Upgrade_Manager._instance.Check_TrainAvailability ();
+		}
 		CheckInAppBtns ();
 	}
 

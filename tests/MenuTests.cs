@@ -202,15 +202,20 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void PaidPurchasesAddCoinsAndUnlockAllLevels()
+    public void PaidPurchasesAddCoinsAndUnlockAllLevelsAndTrains()
     {
         ToMenuClaimed();
+        Upgrade_Manager._instance = null; // as at a start: no Upgrade screen opened yet
         UnityPurchasing.AnswersPaid = true;
         Menu("Btn_Store");
         Do("click Purchaser.BuyProductID 3");
         Assert.Equal(2000, Coins);
-        Do("click Purchaser.BuyProductID 0");
+        Do("click Purchaser.BuyProductID 2");
         Assert.Equal(25, PlayerPrefs.GetInt(MyGamePrefs.UnlockedLevels));
+        Assert.Equal("11111111", PlayerPrefs.GetString(MyGamePrefs.UnlockedTrains));
+        Assert.False(Find<Menu_Handler>().Btn_LevelUnlock[0].activeSelf);
+        Assert.False(Find<Menu_Handler>().Btn_TrainUnlock[0].activeSelf);
+        Assert.Contains("Analytics: unlock_all_levels_trains = success", Log);
         Menu("Btn_Home");
         Assert.Equal("2000", Shown("Text_Coins_Home"));
         Menu("Btn_Levels");
