@@ -28,15 +28,11 @@ namespace UnityEngine
     }
 
     public class PropertyAttribute : System.Attribute { }
-    public class HeaderAttribute : PropertyAttribute { public readonly string header; public HeaderAttribute(string header) { this.header = header; } }
-    public class RangeAttribute : PropertyAttribute
-    {
-        public readonly float min, max;
-        public RangeAttribute(float min, float max) { this.min = min; this.max = max; }
-    }
+    public class HeaderAttribute : PropertyAttribute { public HeaderAttribute(string header) { } }
+    public class RangeAttribute : PropertyAttribute { public RangeAttribute(float min, float max) { } }
     public class HideInInspector : System.Attribute { }
     public class SerializeField : System.Attribute { }
-    public class AddComponentMenu : System.Attribute { public readonly string componentMenu; public AddComponentMenu(string menuName) { componentMenu = menuName; } }
+    public class AddComponentMenu : System.Attribute { public AddComponentMenu(string menuName) { } }
 }
 
 namespace UnityEngine.EventSystems
