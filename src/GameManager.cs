@@ -73,7 +73,7 @@ public class GameManager : MonoBehaviour
 
         // Mode 1 is the level mode and mode 2 is endless, matching Show_Objective and
         // Btn_CancleLife; any other stored value falls back to Levels here.
-        if (PlayerPrefs.GetInt(MyGamePrefs.SelectedGameMode) == 1)
+        if (PlayerPrefs.GetInt(MyGamePrefs.SelectedGameMode) == 2)
         {
             m_GameMode = e_GameMode.Endless;
         }
@@ -229,13 +229,12 @@ public class GameManager : MonoBehaviour
     }
 
     /// <summary>
-    /// iTween onupdate callback; it writes each in-between value back into mi_GamePlayScore, which
-    /// already holds the final value set by Add_Score.
+    /// iTween onupdate callback; it shows each in-between value, while mi_GamePlayScore keeps the
+    /// final value set by Add_Score.
     /// </summary>
     void IncScore(int _val)
     {
-        mi_GamePlayScore = _val;
-        Text_Score.text = string.Empty + mi_GamePlayScore;
+        Text_Score.text = string.Empty + _val;
     }
 
     /*==========================================================================*/
@@ -264,28 +263,24 @@ public class GameManager : MonoBehaviour
         }
 
 
-        // Score is added to the total before the state check, so each Call_LC call adds it again,
-        // even after the level has already ended.
-        PlayerPrefs.SetInt(MyGamePrefs.TotalScore, PlayerPrefs.GetInt(MyGamePrefs.TotalScore) + mi_GamePlayScore);
-
-        // Only the first call shows the panel and schedules the 1 s performance summary; the ad
-        // checks below still run on every call.
+        // Only the first call adds the score to the total, shows the panel and schedules the 1 s
+        // performance summary; the ad checks below still run on every call.
         if (m_GameState != e_GameState.LevelComplete && m_GameState != e_GameState.LevelFail)
         {
+            PlayerPrefs.SetInt(MyGamePrefs.TotalScore, PlayerPrefs.GetInt(MyGamePrefs.TotalScore) + mi_GamePlayScore);
             m_GameState = e_GameState.LevelComplete;
             Debug.Log("---- LC");
             mg_LC.GetComponent<PageAnimHandler>().Call_TweenIn();
             LC_Handler._instance.Invoke("Show_PerformanceDetais", 1f);
 
 
-            // With no trains in the scene the loop body never runs, so spawning and the timer are
-            // not stopped here.
             for (int i = 0; i < Spawner.Instance.Trains_in_Scene.Count; i++)
             {
                 Spawner.Instance.Trains_in_Scene[i].gameObject.GetComponent<TrainControls>().PauseTrain();
-                Spawner.Instance.CancelInvoke("InstantiateTrains");
-                TimerScript._instance.TimerCanRun = false;
             }
+            // Spawning and the timer stop even when no train is left in the scene.
+            Spawner.Instance.CancelInvoke("InstantiateTrains");
+            TimerScript._instance.TimerCanRun = false;
 
         }
 

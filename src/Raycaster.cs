@@ -75,6 +75,8 @@ public class Raycaster : MonoBehaviour
                         TimerScript._instance.TimerCanRun = false;
                         CancelInvoke();
                     }
+                    // The other train's ray stops too, so a head-on crash is not counted twice.
+                    hit.transform.parent.GetComponentInChildren<Raycaster>().CancelInvoke();
                     // The first crash offers a revive. Every later crash goes straight to Call_LF,
                     // because mb_ResumeDone stays set.
                     if (!GameManager._instance.mb_ResumeDone)

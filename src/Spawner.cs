@@ -89,9 +89,8 @@ public class Spawner : MonoBehaviour
         for (int i = 0; i < Trains_in_Scene.Count; i++)
         {
             Trains_in_Scene[i].gameObject.GetComponent<TrainControls>().ResumeTrain();
-            TimerScript._instance.TimerCanRun = true;
-
         }
+        TimerScript._instance.TimerCanRun = true;
 
         // Spawning resumes after a 3 s delay.
         InvokeRepeating("InstantiateTrains", 3f, 0.5f);

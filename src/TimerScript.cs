@@ -65,11 +65,11 @@ public class TimerScript : MonoBehaviour
 		{
 			TimeInSec += Time.deltaTime;
 
-			// For example, TimeInSec 75.25 rounds up to 76, giving min 1 and Sec 16. 75250 % 100
-			// gives MilliSec 50. MilliSec is always 0 to 99.
+			// For example, TimeInSec 75.25 rounds up to 76, giving min 1 and Sec 16. 7525 % 100
+			// gives MilliSec 25, the hundredths. MilliSec is always 0 to 99.
 			min = Mathf.CeilToInt (TimeInSec) / 60;  
 			Sec= Mathf.CeilToInt (TimeInSec) % 60;
-			MilliSec = Mathf.CeilToInt (TimeInSec * 1000) % 100;
+			MilliSec = Mathf.CeilToInt (TimeInSec * 100) % 100;
 
 			Push_TimeText ();
 		}
@@ -88,7 +88,7 @@ public class TimerScript : MonoBehaviour
 
 			min = Mathf.CeilToInt (TimeInSec) / 60;
 			Sec= Mathf.CeilToInt (TimeInSec) % 60;
-			MilliSec = Mathf.CeilToInt (TimeInSec * 1000) % 100;
+			MilliSec = Mathf.CeilToInt (TimeInSec * 100) % 100;
 
 			Push_TimeText ();
 		}

@@ -254,8 +254,11 @@ public class TouchControls : MonoBehaviour {
 						}
 
 					}
+					// A swipe acts once, not again on each later move or on release.
+					TrainParent = null;
 				}
-				if (CurrentSwipe.magnitude < 20 && TrainParent)
+				// A tap acts on release only, so small moves before it toggle nothing.
+				if (CurrentSwipe.magnitude < 20 && TrainParent && t.phase == TouchPhase.Ended)
 				{
 					if (TrainParent.GetComponent<TrainControls>().TrainState == TrainControls.trainState.Pause)
 					{

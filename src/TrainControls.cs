@@ -37,11 +37,9 @@ public class TrainControls : MonoBehaviour {
         {
             Train[i].GetComponent<hoMove>().SetPath(TrainPath.GetComponent<PathManager>());
             Paused = false;
-            // This runs once per car, so a train with n cars schedules n copies of PauseTimer, and
-            // each one subtracts deltaTime; the countdown runs n times faster and CancelInvoke
-            // stops them all.
-            InvokeRepeating("PauseTimer", 1.0f, 0.01f);
         }
+        // One countdown a train, however many cars it has.
+        InvokeRepeating("PauseTimer", 1.0f, 0.01f);
 	}
     /// <summary>
     /// While paused outside the tutorial, counts NextTrainTime down; when it runs out it frees the

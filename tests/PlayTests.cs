@@ -95,6 +95,7 @@ public class PlayTests : GameTest
     {
         Play("GamePlay", 2, 1);
         Assert.Equal("Survive for 30 sec \nwithout Hit", Shown("Text_Objective"));
+        Assert.Equal(GameManager.e_GameMode.Levels, GM.m_GameMode);
         Assert.True(GM.mg_TimerPanel.activeSelf);
         Assert.Equal("Level_2", Assert.Single(Object.FindObjectsOfType<Level_Info>()).name);
         Assert.False(GM.mg_PlayArea.activeSelf);
@@ -117,6 +118,13 @@ public class PlayTests : GameTest
         Wait(0.5f);
         Assert.Equal(TS.None, t.TrainState);
         Assert.True(Pos(t).x > x);
+        Vector3 p = ScreenPoint(t); // a tap that moves a little before it ends pauses once
+        foreach (TouchPhase phase in new[] { TouchPhase.Began, TouchPhase.Moved, TouchPhase.Ended })
+        {
+            Input.SetTouches(new Touch { phase = phase, position = new Vector2(p.x, p.y + (phase == TouchPhase.Began ? 0 : 5)) });
+            EngineHost.Frame();
+        }
+        Assert.Equal(TS.Pause, t.TrainState);
         Swipe(t);
         Assert.Equal(t.TrainSpeed_Max, Speed(t));
         Assert.True(WaitUntil(() => Trains().Length == 2));
@@ -158,8 +166,14 @@ public class PlayTests : GameTest
     [Fact]
     public void CrashOpensLifePopupAndVideoResumesWithoutTheCrashedTrains()
     {
-        Play("GamePlay", 1, 1, 0, 3);
-        Crash();
+        List<GameObject> all = Play("GamePlay", 2, 1, 0, 2);
+        // Track 2 laid back along track 0: its trains meet track 0's head-on, each ray on the other.
+        all[2].transform.position = new Vector3(800, 0, 240);
+        Transform[] line = all[2].GetComponent<PathAssigner>().TrainPath.GetComponent<PathManager>().waypoints;
+        line[0].position = all[2].transform.position;
+        line[1].position = new Vector3(0, 0, 240);
+        Assert.True(WaitUntil(() => GM.m_GameState != State.GamePlay));
+        Wait(0.5f);
         Assert.Equal(State.Life, GM.m_GameState);
         Assert.NotNull(Shown("Text_Life"));
         TrainControls[] hit = Trains();
@@ -167,8 +181,10 @@ public class PlayTests : GameTest
         Assert.All(hit, c => Assert.Equal(TS.Pause, c.TrainState));
         Assert.Equal(2, Sp.Hitted_Trains.Count);
         Assert.All(hit, c => Assert.Contains(c.gameObject, Sp.Hitted_Trains));
+        Assert.Single(Object.FindObjectsOfType<Transform>(), o => o.name == "Explosion(Clone)");
         Btn("Btn_WatchVideo");
         Assert.Equal(State.GamePlay, GM.m_GameState);
+        Assert.True(TimerScript._instance.TimerCanRun);
         Assert.Empty(Trains());
         Assert.All(Sp.SpawnPoints, p => Assert.Equal(PathAssigner.Status.Free, Status(p)));
         Wait(0.3f);
@@ -198,6 +214,9 @@ public class PlayTests : GameTest
         Assert.True(WaitUntil(() => GM.m_GameState == State.LevelComplete));
         Assert.True(GM.mg_LC.activeSelf);
         Wait(1.1f);
+        Assert.Empty(Trains()); // the last arrival completed the level: spawning stops
+        GM.Add_Score(1);
+        Assert.Equal(3, PlayerPrefs.GetInt(MyGamePrefs.TotalScore));
         Assert.Equal("3", Shown("Text_YourScore"));
         Assert.Equal("3", Shown("Text_BestScore"));
         Assert.Equal("New Best", Shown("Text_Appriciation"));
@@ -213,6 +232,12 @@ public class PlayTests : GameTest
         Play("GamePlay", 2, 1, 1);
         Wait(5.2f); // play starts 4.1 s after opening
         Assert.Equal("00:29", Shown("Text_Timer"));
+        GM.Add_Score(5);
+        Wait(0.07f);
+        GM.Add_Score(5); // within the first addition's 0.15 s tween
+        Wait(0.2f);
+        Assert.Equal(10, GM.mi_GamePlayScore);
+        Assert.Equal("10", Shown("Text_Score"));
         Wait(27.5f);
         Assert.Equal("00:02", Shown("Text_Timer"));
         Assert.Equal(State.GamePlay, GM.m_GameState);
@@ -385,6 +410,8 @@ public class PlayTests : GameTest
         Wait(1.5f);
         Assert.True(t.NextTrainTime < 40);
         Assert.Equal(PathAssigner.Status.Occupied, Status(t.SpawnOrigin));
+        Wait(6);
+        Assert.Single(Trains()); // one countdown a train, not one a car
         Assert.True(WaitUntil(() => Status(t.SpawnOrigin) == PathAssigner.Status.Free, 10));
         Assert.True(WaitUntil(() => Trains().Length == 2, 1));
         ToTutorialStep1();

@@ -106,6 +106,7 @@ namespace UnityEngine
         public string tag { get { return m_GameObject.tag; } set { m_GameObject.tag = value; } }
         public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
         public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
+        public T GetComponentInChildren<T>() { return GetComponents<T>().Concat(transform.m_Children.Select(c => c.GetComponentInChildren<T>())).FirstOrDefault(c => c != null); }
     }
 
     public class Behaviour : Component
